@@ -34,9 +34,7 @@ public class FinisherAttackToEnemy : MonoBehaviour
         Collider[] colliders = Physics.OverlapSphere(transform.position, blastRadius);
         foreach (Collider nearbyObject in colliders)
         {
-            // Reuses the rb field, so after this loop it refers to the last nearby body, not this
-            // object's own.
-            rb = nearbyObject.GetComponent<Rigidbody>();
+            Rigidbody rb = nearbyObject.GetComponent<Rigidbody>();
             if (rb != null)
             {
                 // An upwards modifier of 2 gives hit bodies a lifting push.

@@ -114,9 +114,9 @@ public class MainMenuManager : MonoBehaviour
 		PlaySound(0);
 		DeActiveAllScreens();
 		levelSelctionScreen.gameObject.SetActive(true);
-		// Enables buttons below unlockedlevel only, one fewer than Awake does. levelbtns needs at
-		// least unlockedlevel entries.
-		for (int i = 0; i < unlockedlevel; i++)
+		// Enables buttons 0 through unlockedlevel inclusive, the highest unlocked mission too.
+		// levelbtns needs more than unlockedlevel entries.
+		for (int i = 0; i <= unlockedlevel; i++)
 		{
 			levelbtns[i].interactable = true;
 		}
