@@ -27,7 +27,7 @@ public class Timer : MonoBehaviour
 			running = false;
 			GameManager.instance.GameloseDelay();
 		}
-		int seconds = (int)System.Math.Ceiling(timeLeft);
+		int seconds = (int)timeLeft;
 		TimerTxt.text = seconds / 60 + ":" + (seconds % 60).ToString("00");
 	}
 }
