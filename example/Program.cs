@@ -4,7 +4,6 @@ using System;
 using System.Collections;
 using System.Globalization;
 using System.Linq;
-using System.Reflection;
 using Invector;
 using Invector.CharacterController;
 using UnityEngine;
@@ -100,9 +99,8 @@ public static class Example
 	{
 		Console.WriteLine(go.name + " (" + go.tag + ") at " + go.transform.position + " facing " + go.transform.forward);
 		foreach (Component c in go.GetComponents<Component>().Where(c => !(c is Transform)))
-			Console.WriteLine("  " + c.GetType().Name + ": " + string.Join(", ", c.GetType().GetMembers(BindingFlags.Public | BindingFlags.Instance)
-				.Where(m => m.DeclaringType != typeof(Object) && m.DeclaringType != typeof(Component) && (m is FieldInfo || m is PropertyInfo))
-				.Select(m => m.Name + "=" + Text(m is FieldInfo f ? f.GetValue(c) : ((PropertyInfo)m).GetValue(c)))));
+			Console.WriteLine("  " + c.GetType().Name + ": " + string.Join(", ", c.GetType().GetFields()
+				.Where(f => f.Name != "name").Select(f => f.Name + "=" + Text(f.GetValue(c)))));
 	}
 
 	static string Text(object value) => value is IDictionary d ? "{" + string.Join(", ", d.Keys.Cast<object>().Select(k => k + ": " + d[k])) + "}"
@@ -198,7 +196,7 @@ public static class Example
 		{
 			GameObject level = Make("Level" + n, gm.mainLevels, active: false), objectives = Make("Objectives", level);
 			MissionObjectives mission = level.AddComponent<MissionObjectives>();
-			mission.instructions = "Bring the hostage to the safe point" + (n > 1 ? ", take down the gangsters and wreck their car." : ".");
+			mission.instructions = n > 1 ? "Save the hostage, beat the gangsters, wreck their car." : "Save the hostage.";
 			mission.missionTime = 60 + 30 * n;
 			Solid(Make("Hostage", objectives, -5), 0.5f, 0, true).AddComponent<PickUpHostages>().backHostage = back;
 			if (n > 1)

@@ -1,6 +1,6 @@
 // Stand-ins for the game's outside assets, not the assets themselves: Invector's character
 // controller (health and a death event only), Standard Assets' cross-platform input (read from
-// Input) and image effects (no GPU), the ConsoliAds ad SDK (no ad network: it prints what it would
+// Input) and image effects (no GPU: nothing is drawn), the ConsoliAds ad SDK (no ad network: it prints what it would
 // show), the GSF in-app purchase service (no store: it refuses, so nothing is ever bought) and the
 // minimap's icon.
 using UnityEngine;
@@ -59,7 +59,6 @@ namespace UnityStandardAssets.ImageEffects
 		{
 			material.SetFloat("_Angle", angle);
 			material.SetVector("_CenterRadius", new Vector4(center.x, center.y, radius.x, radius.y));
-			Graphics.Blit(source, destination, material);
 		}
 	}
 }

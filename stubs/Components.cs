@@ -71,16 +71,9 @@ namespace UnityEngine
 					now.Add((a, b));
 					if (touching.Contains((a, b)))
 						continue;
-					if (a.isTrigger || b.isTrigger)
-					{
-						Engine.Send(a.gameObject, "OnTriggerEnter", b);
-						Engine.Send(b.gameObject, "OnTriggerEnter", a);
-					}
-					else
-					{
-						Engine.Send(a.gameObject, "OnCollisionEnter", new Collision { gameObject = b.gameObject });
-						Engine.Send(b.gameObject, "OnCollisionEnter", new Collision { gameObject = a.gameObject });
-					}
+					bool trigger = a.isTrigger || b.isTrigger;
+					foreach (var (self, other) in new[] { (a, b), (b, a) })
+						Engine.Send(self.gameObject, trigger ? "OnTriggerEnter" : "OnCollisionEnter", trigger ? other : new Collision { gameObject = other.gameObject });
 				}
 			touching = now;
 		}
@@ -118,11 +111,6 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public void PlayOneShot(AudioClip clip) => Debug.Log("Sound: " + clip);
-	}
-
-	public static class Graphics
-	{
-		public static void Blit(RenderTexture source, RenderTexture dest, Material mat) { }
 	}
 
 	public static class Input
