@@ -217,7 +217,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void BulletsHurtLivingEnemiesAndCars()
+	public void BulletsHurtEnemiesOnlyWhileAlive()
 	{
 		Mission(2, "RifleActivate=1");
 		Run("click RifleBtn", "wait 1");
