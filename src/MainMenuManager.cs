@@ -29,8 +29,7 @@ public class MainMenuManager : MonoBehaviour
 
 
 		// Enables buttons 0 through unlockedlevel inclusive. For example, 3 enables four buttons.
-		// Values of 7 or more skip this loop.
-		if (unlockedlevel > 0 && unlockedlevel < 7)
+		if (unlockedlevel > 0)
 		{
 			for (int i = 0; i <= unlockedlevel; i++)
 			{

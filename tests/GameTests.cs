@@ -68,8 +68,10 @@ public class GameTests
 	public void MainMenuShowsXPAndOnAPhoneTheEntryAds()
 	{
 		Application.platform = RuntimePlatform.Android;
-		Assert.DoesNotContain("interstitial", Scene(1, "RemoveAds=1", "XP=120"));
+		Assert.DoesNotContain("interstitial", Scene(1, "RemoveAds=1", "XP=120", "UnlockedLevels=7"));
 		Assert.Equal("120", Get<Text>("XPTxt").text);
+		Button[] buttons = Get<MainMenuManager>("MainMenuManager").levelbtns;
+		Assert.True(buttons[7].interactable && !buttons[8].interactable);
 		Assert.Null(Find("LevelSelectionScreen"));
 		Assert.Contains("interstitial", Scene(1, "RemoveAds=0"));
 	}
