@@ -223,10 +223,10 @@ public class GameManager : MonoBehaviour
 	#region Drunk Gangster2
 	public void EnemyDead(GameObject targetEnemy)
 	{
-		GameObject rb=(GameObject)Instantiate(drunkGangster1, targetEnemy.transform.position, targetEnemy.transform.rotation);
+		GameObject drunkGangster=Instantiate(drunkGangster1, targetEnemy.transform.position, targetEnemy.transform.rotation);
 		// Placing it under the objectives child means the win waits until this spawned enemy is
 		// gone too.
-		rb.transform.SetParent(activeLevel.transform.GetChild(0).transform);
+		drunkGangster.transform.SetParent(activeLevel.transform.GetChild(0).transform);
 		uiman.SpecialPunchBtn.SetActive(true);
 	}
 #endregion
