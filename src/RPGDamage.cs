@@ -26,7 +26,7 @@ public class RPGDamage : MonoBehaviour
     {
         DoExplosion();
         if(blastEffect){
-            GameObject blast = Instantiate(blastEffect , transform.position , transform.rotation);
+            Instantiate(blastEffect , transform.position , transform.rotation);
         }
 
         // Only a direct hit zeroes a car's health; cars merely in the blast just get pushed.
